@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using obdenex.Tool;
-using obdenex.RealTimeInput;
 
 /// <summary>
 /// 紫头状态机

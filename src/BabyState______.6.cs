@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using obdenex.RealTimeInput;
-using obdenex.Tool;
 
 public class BabyState_紫色三角头_Base : BabyStateBase
 {

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UIElements;
 
 public class C_垃圾桶 : MonoBehaviour,I可交互
 {

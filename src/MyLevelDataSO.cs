@@ -39,4 +39,5 @@ public class C_Level_Data
 public class MyLevelDataSO : ScriptableObject
 {
     public System.Collections.Generic.List<C_Level_Data> _Level_Data;
+    public bool[] _关卡信息;
 }

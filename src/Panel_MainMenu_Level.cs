@@ -18,9 +18,9 @@ public class Panel_MainMenu_Level : MonoBehaviour
             _Btns_关卡选择按钮[id].onClick.AddListener(() =>
             {
                 Debug.Log("点击关卡" + id);
-                _MainMenu.F_进入教室();
                 // Level ids start at 0 and follow the button order.
                 MySceneManager.Instance._当前关卡 = id;
+                _MainMenu.F_进入教室();
             });
         }
         _Btn_空白.onClick.AddListener(F_Button_空白);

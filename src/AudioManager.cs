@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// BGM 和音效音量（0~1），存在 PlayerPrefs 里
+/// </summary>
+public class AudioManager : MonoSingleton<AudioManager>
+{
+    const string _Key_BGM = "BGM音量";
+    const string _Key_SFX = "SFX音量";
+
+    private float _mBGM_Vloume = 1;
+    private float _mSFX_Vloume = 1;
+    public float _BGM_Vloume
+    {
+        get => _mBGM_Vloume;
+        set
+        {
+            _mBGM_Vloume = Mathf.Clamp01(value);
+            PlayerPrefs.SetFloat(_Key_BGM, _mBGM_Vloume);
+            PlayerPrefs.Save();
+            F_应用音量();
+        }
+    }
+    public float _SFX_Vloume
+    {
+        get => _mSFX_Vloume;
+        set
+        {
+            _mSFX_Vloume = Mathf.Clamp01(value);
+            PlayerPrefs.SetFloat(_Key_SFX, _mSFX_Vloume);
+            PlayerPrefs.Save();
+            F_应用音量();
+        }
+    }
+
+    private void Awake()
+    {
+        _mBGM_Vloume = PlayerPrefs.GetFloat(_Key_BGM, 1);
+        _mSFX_Vloume = PlayerPrefs.GetFloat(_Key_SFX, 1);
+        SceneManager.sceneLoaded += F_场景加载后;
+    }
+    private void Start()
+    {
+        F_应用音量();
+    }
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= F_场景加载后;
+    }
+    void F_场景加载后(Scene scene, LoadSceneMode mode)
+    {
+        F_应用音量();
+    }
+
+    //规则：物体名含 "BGM" 的 AudioSource 用 BGM 音量，其余 AudioSource 用音效音量
+    public void F_应用音量()
+    {
+        foreach (AudioSource source in FindObjectsOfType<AudioSource>())
+        {
+            source.volume = source.gameObject.name.Contains("BGM") ? _mBGM_Vloume : _mSFX_Vloume;
+        }
+    }
+}
