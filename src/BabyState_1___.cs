@@ -52,8 +52,9 @@ public class BabyState_贪玩 : BabyStateBase
                     sds.transform.DOPath(pathPoints, dur, PathType.Linear).SetEase(curveEase).OnComplete(() =>
                     {
                     });
-                    GameManager.Instance._贪玩已丢出彩蛋 = true;
                 }
+                // Set after every roll, whether or not a shard spawned.
+                GameManager.Instance._贪玩已丢出彩蛋 = true;
             }
             else
             {

@@ -59,7 +59,10 @@ namespace DG.Tweening
                     target.position = len > 0 ? Lerp(pts[s - 1], pts[s], (d - cum[s - 1]) / len) : pts[s];
                 }
                 while (tw._active && tw._wp + 1 < path.Length && cum[tw._wp + 2] <= d + 1e-5f * total)
-                    tw._onWaypoint?.Invoke(++tw._wp);
+                {
+                    tw._wp++;
+                    tw._onWaypoint?.Invoke(tw._wp);
+                }
             });
             return tw;
         }
