@@ -86,7 +86,8 @@ public class MySceneManager : MonoSingleton_Common<MySceneManager>
     }
     public void F_隐藏关卡介绍()
     {
-        _UICanvas_关卡介绍.F_隐藏();
+        // A fade cannot run while the game is frozen (paused or over), so it closes at once then.
+        _UICanvas_关卡介绍.F_隐藏(Time.timeScale == 0);
     }
     #endregion
 

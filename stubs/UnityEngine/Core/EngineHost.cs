@@ -101,8 +101,6 @@ namespace UnityEngine
                 Input._mousePending = false;
                 RunDestroys();
 
-                EngineHooks.Physics?.Invoke(Time._deltaTime);
-
                 MonoBehaviour[] snapshot = _behaviours.ToArray();
                 foreach (MonoBehaviour mb in snapshot)
                 {
@@ -113,6 +111,8 @@ namespace UnityEngine
                     try { if (start(mb) is IEnumerator e) mb.StartCoroutine(e); }
                     catch (Exception ex) { Debug.LogException(ex); }
                 }
+                // As in Unity, Start runs before the physics step of an object's first frame.
+                EngineHooks.Physics?.Invoke(Time._deltaTime);
                 foreach (MonoBehaviour mb in snapshot)
                     if (mb._live && mb._started && !mb._destroyed) Messages.Call(mb.Msgs.Update, mb);
 
