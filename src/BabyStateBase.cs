@@ -210,6 +210,10 @@ public abstract class BabyStateBase : IState
                     (障碍物 as C_篮球).F_设置方向(-dir);
                 }
             });
+        if (障碍物Name == "零食")
+            障碍物._多少每秒.x = GameManager.Instance._其他数据._零食类_销毁时减少周围小孩困意值;
+        else if (障碍物Name == "乐高")
+            障碍物._多少每秒.y = GameManager.Instance._其他数据._乐高_对玩家控制时间;
         // The police car gets its path at spawn, while still in flight.
         if (障碍物Name == "电动警车")
         {

@@ -76,6 +76,7 @@ public class C_电动警车 : C_障碍物
                     bool _draw = ((Vector2)_MyPath[a] == path[1] || (Vector2)_MyPath[a] == path[3]);
                     _横着.SetActive(!_draw);
                     _竖着.SetActive(_draw);
+                    F_每次拐角的时候影响周围的Baby();
                 }
                 );
         });

@@ -305,7 +305,7 @@ namespace UnityEngine
             List<T> list = new List<T>();
             foreach (GameObject go in _objects)
             {
-                if (go._destroyed || !InScene(go)) continue;
+                if (go._destroyed || !InScene(go) || !go.activeInHierarchy) continue;
                 if (go is T g) list.Add(g);
                 foreach (Component c in go._components) if (c is T t && !c._destroyed) list.Add(t);
             }
