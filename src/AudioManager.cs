@@ -14,24 +14,20 @@ public class AudioManager : MonoSingleton<AudioManager>
     public float _BGM_Vloume
     {
         get => _mBGM_Vloume;
-        set
-        {
-            _mBGM_Vloume = Mathf.Clamp01(value);
-            PlayerPrefs.SetFloat(_Key_BGM, _mBGM_Vloume);
-            PlayerPrefs.Save();
-            F_应用音量();
-        }
+        set => F_保存音量(ref _mBGM_Vloume, _Key_BGM, value);
     }
     public float _SFX_Vloume
     {
         get => _mSFX_Vloume;
-        set
-        {
-            _mSFX_Vloume = Mathf.Clamp01(value);
-            PlayerPrefs.SetFloat(_Key_SFX, _mSFX_Vloume);
-            PlayerPrefs.Save();
-            F_应用音量();
-        }
+        set => F_保存音量(ref _mSFX_Vloume, _Key_SFX, value);
+    }
+
+    void F_保存音量(ref float 音量, string key, float value)
+    {
+        音量 = Mathf.Clamp01(value);
+        PlayerPrefs.SetFloat(key, 音量);
+        PlayerPrefs.Save();
+        F_应用音量();
     }
 
     private void Awake()

@@ -71,7 +71,7 @@ public class GameManager : MonoSingleton_Common<GameManager>
 
     void Update()
     {
-        if (_游戏已结束 || _教程中 || _LevelData == null)
+        if (_游戏已结束 || _教程中)
             return;
         if (!MySceneManager._是暂停时间)
             _游戏时长 += Time.deltaTime;
@@ -157,7 +157,6 @@ public class GameManager : MonoSingleton_Common<GameManager>
 
     public void F_Play摇动家具()
     {
-        if (_AudioS != null)
-            _AudioS.PlayOneShot(_AudioC_摇动家具);
+        _AudioS.PlayOneShot(_AudioC_摇动家具);
     }
 }

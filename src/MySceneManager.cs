@@ -25,16 +25,8 @@ public class MySceneManager : MonoSingleton_Common<MySceneManager>
 
     protected override void Awake()
     {
-        //重新回到登录场景时，新来的自己销毁
-        if (Instance != null && Instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
         base.Awake();
         DontDestroyOnLoad(gameObject);
-        if (_MyLevelData == null)
-            _MyLevelData = My默认数据.F_创建MyLevelDataSO();
         F_读取存档();
     }
 
@@ -94,10 +86,7 @@ public class MySceneManager : MonoSingleton_Common<MySceneManager>
     #region 存档
     public void F_解锁关卡(int 关卡)
     {
-        bool[] 关卡信息 = _MyLevelData._关卡信息;
-        if (关卡 < 0 || 关卡 >= 关卡信息.Length)
-            return;
-        关卡信息[关卡] = true;
+        _MyLevelData._关卡信息[关卡] = true;
         PlayerPrefs.SetInt(_Key_关卡解锁 + 关卡, 1);
         PlayerPrefs.Save();
         Debug.Log("解锁关卡" + 关卡);

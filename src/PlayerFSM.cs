@@ -125,7 +125,7 @@ public class PlayerFSM : FSM<Enum_PlayerState, PlayerState>
     /// </summary>
     public void F_碰到障碍物(Enum_障碍物类型 类型, float time)
     {
-        if (currState == null || !currState._能否被控)
+        if (!currState._能否被控)
             return;
         _控制时间 = time;
         EventCentre.Instance.Trigger("触发大笑");

@@ -22,9 +22,9 @@ public class PlayerMediator : MonoSingleton_Common<PlayerMediator>
     void Start()
     {
         _狮吼功冷却剩余 = GameManager.Instance._其他数据._幼师_狮吼功初始CD;
-        _Btn_交互._按下 += () => _Player.currState?.F_Down_交互按钮();
-        _Btn_道具._按下 += () => _Player.currState?.F_Down_道具按钮();
-        _Btn_出拳._按下 += () => _Player.currState?.F_Down_出拳按钮();
+        _Btn_交互._按下 += () => _Player.currState.F_Down_交互按钮();
+        _Btn_道具._按下 += () => _Player.currState.F_Down_道具按钮();
+        _Btn_出拳._按下 += () => _Player.currState.F_Down_出拳按钮();
         _Btn_技能._按下 += F_释放狮吼功;
     }
 
@@ -38,7 +38,7 @@ public class PlayerMediator : MonoSingleton_Common<PlayerMediator>
 
     void F_释放狮吼功()
     {
-        if (_Player.currState == null || !_Player.currState._能否释放狮吼功)
+        if (!_Player.currState._能否释放狮吼功)
         {
             Debug.LogWarning("按下技能键----当前状态不能释放狮吼功");
             return;
@@ -73,7 +73,7 @@ public class PlayerMediator : MonoSingleton_Common<PlayerMediator>
     /// </summary>
     public void F_家长咨询开始(float time)
     {
-        if (_Player.currState == null || !_Player.currState._能否接电话)
+        if (!_Player.currState._能否接电话)
         {
             Debug.LogWarning("当前状态不能接电话");
             return;
