@@ -158,6 +158,8 @@ public static class Host
         if (tg != null) sb.Append(tg.isOn ? " on" : " off");
         var sl = t.GetComponent<Slider>();
         if (sl != null) sb.Append(" value ").Append(F(sl.value));
+        var au = t.GetComponent<AudioSource>();
+        if (au != null && au.isPlaying) sb.Append(" sound ").Append(au.CurrentClip.name).Append(" vol ").Append(F(au.volume));
         sb.AppendLine();
         for (int i = 0; i < t.childCount; i++) Print(sb, t.GetChild(i), depth + 1);
     }

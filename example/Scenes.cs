@@ -171,7 +171,7 @@ public static partial class Scenes
         var likeAni = Go("三连动画", like.transform).AddComponent<Animator>();
         likeAni.AddClip("三连动画", 1);
         var trigger = Go("Btn_点赞", like.transform).AddComponent<EventTrigger>();
-        var 三连 = Add<Panel_三连UI>(like, "_Ani", likeAni, "_Btn_点赞", trigger);
+        var 三连 = Add<Panel_三连UI>(like, "_Ani", likeAni, "_Btn_点赞", trigger, "_GO_三连成功", Go("GO_三连成功", like.transform, active: false));
         foreach (var (id, call) in new (EventTriggerType, Action<BaseEventData>)[] { (EventTriggerType.PointerDown, 三连.MyPointerDown), (EventTriggerType.PointerUp, 三连.MyPointerUp) })
         {
             var entry = new EventTrigger.Entry { eventID = id };

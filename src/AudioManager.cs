@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// BGM 和音效音量（0~1），存在 PlayerPrefs 里
@@ -34,17 +33,9 @@ public class AudioManager : MonoSingleton<AudioManager>
     {
         _mBGM_Vloume = PlayerPrefs.GetFloat(_Key_BGM, 1);
         _mSFX_Vloume = PlayerPrefs.GetFloat(_Key_SFX, 1);
-        SceneManager.sceneLoaded += F_场景加载后;
     }
-    private void Start()
-    {
-        F_应用音量();
-    }
-    private void OnDestroy()
-    {
-        SceneManager.sceneLoaded -= F_场景加载后;
-    }
-    void F_场景加载后(Scene scene, LoadSceneMode mode)
+    //每帧都应用，场景加载后才生成的 AudioSource（关卡、铃声、垃圾音效）也用上设置的音量
+    private void LateUpdate()
     {
         F_应用音量();
     }

@@ -35,30 +35,27 @@ public class BabyState_贪玩 : BabyStateBase
         {
             // These two fields serve as the min and max seconds until the next drop.
             _状态中行为timer = Random.Range(_mBabyData._单次影响的值, _mBabyData._多少秒影响一次);
-            if (GameManager.Instance._贪玩有概率丢出彩蛋)
+            if (GameManager.Instance._贪玩有概率丢出彩蛋 && Random.value <= GameManager.Instance._贪玩丢彩蛋概率)
             {
-                if (Random.value <= GameManager.Instance._贪玩丢彩蛋概率)
-                {
-                    GameObject sds = GameObject.Instantiate(GameManager.Instance._彩蛋碎片Prefab, _mBaby.transform.position, Quaternion.identity);
+                GameObject sds = GameObject.Instantiate(GameManager.Instance._彩蛋碎片Prefab, _mBaby.transform.position, Quaternion.identity);
 
-                    Vector3 insertPoint = _mBaby.transform.position;
-                    Vector3 endPoint = Random.value > 0.5f ? _mBaby._mBed.Pos_左.position : _mBaby._mBed.Pos_右.position;
-                    Ease curveEase;
-                    Vector3 c = MyTools.F_计算抛物线锚点和曲线Ease(insertPoint, endPoint, out curveEase);
-                    c.z = -3;
-                    var pathPoints = MyTools.F_抛物线路径(insertPoint, c, endPoint, 10);
-                    // 1.25 s per unit of throw distance.
-                    float dur = 1.25f * Vector2.Distance(insertPoint, endPoint);
-                    sds.transform.DOPath(pathPoints, dur, PathType.Linear).SetEase(curveEase).OnComplete(() =>
-                    {
-                    });
-                }
-                // Set after every roll, whether or not a shard spawned.
+                Vector3 insertPoint = _mBaby.transform.position;
+                Vector3 endPoint = Random.value > 0.5f ? _mBaby._mBed.Pos_左.position : _mBaby._mBed.Pos_右.position;
+                Ease curveEase;
+                Vector3 c = MyTools.F_计算抛物线锚点和曲线Ease(insertPoint, endPoint, out curveEase);
+                c.z = -3;
+                var pathPoints = MyTools.F_抛物线路径(insertPoint, c, endPoint, 10);
+                // 1.25 s per unit of throw distance.
+                float dur = 1.25f * Vector2.Distance(insertPoint, endPoint);
+                sds.transform.DOPath(pathPoints, dur, PathType.Linear).SetEase(curveEase).OnComplete(() =>
+                {
+                });
+                // Only a shard actually thrown ends the rolls.
                 GameManager.Instance._贪玩已丢出彩蛋 = true;
             }
             else
             {
-                // Each litter drop while shards are unavailable raises the later shard chance.
+                // Each litter drop raises the chance of a shard on a later drop.
                 GameManager.Instance.F_添加贪玩丢彩蛋概率();
                 F_丢出障碍物(_mBaby.transform.position, _垃圾Prefbs[Random.Range(0, _垃圾Prefbs.Count)]);
             }

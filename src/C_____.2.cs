@@ -76,7 +76,9 @@ public class C_电动警车 : C_障碍物
                     bool _draw = ((Vector2)_MyPath[a] == path[1] || (Vector2)_MyPath[a] == path[3]);
                     _横着.SetActive(!_draw);
                     _竖着.SetActive(_draw);
-                    F_每次拐角的时候影响周围的Baby();
+                    // 起点拐角已由 OnComplete 或上一圈的最后一个路点（同一拐角）算过
+                    if (a != 0)
+                        F_每次拐角的时候影响周围的Baby();
                 }
                 );
         });

@@ -60,10 +60,15 @@ public class MySceneManager : MonoSingleton_Common<MySceneManager>
             F_加载主菜单场景();
             return;
         }
-        //再来一次或下一关（_当前关卡 已由 Panel_InGame 改好）
+        //再来一次或下一关（_当前关卡 已由 Panel_InGame 改好）；下一关的介绍在游戏场景加载后显示
         if (_是下一关)
-            F_显示关卡介绍();
+            SceneManager.sceneLoaded += F_下一关加载后;
         F_加载关卡();
+    }
+    void F_下一关加载后(Scene scene, LoadSceneMode mode)
+    {
+        SceneManager.sceneLoaded -= F_下一关加载后;
+        F_显示关卡介绍();
     }
     #endregion
 

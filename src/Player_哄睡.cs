@@ -23,8 +23,10 @@ public class Player_哄睡 : PlayerState
     public override void OnUpdate()
     {
         BabyFSMBase baby = _playerFSM._当前安抚的小孩;
-        // 小孩不能再被安抚，或者摇杆移动，结束哄睡
-        if (baby == null || !baby._能否安抚 || InputContrl.Instance.F_获得移动方向().sqrMagnitude > 0.0001f)
+        // 困意值满了，或者因困意值以外的原因不能再被安抚，或者摇杆移动，结束哄睡
+        // （_能否安抚 在 80 以上因困意值为假，哄睡照样继续，小新才能过 98 尿床）
+        if (baby == null || baby._困意值 >= 100 || F_因困意值以外的原因不能安抚(baby)
+            || InputContrl.Instance.F_获得移动方向().sqrMagnitude > 0.0001f)
         {
             _playerFSM.ChangeState(Enum_PlayerState.正常移动);
             return;
@@ -37,6 +39,14 @@ public class Player_哄睡 : PlayerState
             _哄睡Timer -= 间隔;
             baby._困意值 += _playerData._安抚速度x每时间y.x / 5f;
         }
+    }
+
+    //80 以下看 _能否安抚（捣蛋、眩晕、尿床），80 以上看捣蛋和尿床
+    static bool F_因困意值以外的原因不能安抚(BabyFSMBase baby)
+    {
+        if (baby._困意值 < 80)
+            return !baby._能否安抚;
+        return baby.currStateName == Enum_BabyState.捣蛋 || baby is BabyFSM_小新 { _尿床状态: true };
     }
 
     public override void OnExit()

@@ -15,6 +15,7 @@ public class FrameworkTests : GameTest
     static bool Shown(string name) => Host.Find(name).Count > 0;
     static bool Clickable(string name) => Host.Find(name)[0].GetComponent<Button>().interactable;
     static string Intro => SM._UICanvas_关卡介绍.GetComponentInChildren<TextMeshProUGUI>().text;
+    static float IntroAlpha => SM._UICanvas_关卡介绍.GetComponent<CanvasGroup>().alpha;
     static BabyFSM_Commod Kid => Host.Find("床[1,0]/位置0/小孩")[0].GetComponent<BabyFSM_Commod>();
 
     [Fact]
@@ -77,6 +78,11 @@ public class FrameworkTests : GameTest
         Assert.Equal(0.6f, AudioManager.Instance._SFX_Vloume, 3);
         Assert.Equal(0.3f, Host.Find("Slider_BGM")[0].GetComponent<Slider>().value, 3);
         Assert.Equal(0.3f, Find<Panel_MainMenu>()._AudioS_BGM.volume, 3);
+
+        // Sources made after the load too: the level's children and the in-game BGM.
+        EnterLevel(1);
+        Assert.Equal(0.6f, Kid._AudioS.volume, 3);
+        Assert.Equal(0.3f, Panel_InGame.Instance._AudioS_BGM.volume, 3);
     }
 
     [Fact]
@@ -121,10 +127,13 @@ public class FrameworkTests : GameTest
         Assert.Equal(2, SM._当前关卡);
         Assert.True(Shown("EventDay_装修日"));
         Assert.Equal("第3关", Intro);
+        Do("wait 0.5");
+        Assert.Equal(1f, IntroAlpha, 2);
 
         var gm = GameManager.Instance;
         Do("click Btn_暂停", "click Btn_再来一次", "wait 1.2");
         Assert.NotSame(gm, GameManager.Instance);
+        Assert.Equal(0f, IntroAlpha);
         Assert.Equal(2, SM._当前关卡);
         Assert.True(Shown("EventDay_装修日"));
 

@@ -413,10 +413,15 @@ public class LevelTests : GameTest
         var corners = k._mBed.F_得到四角();
         var seen = new bool[4];
         Assert.True(Until(() => k._困意值 < v, 7));
-        v = k._困意值;
+        float once = v - k._困意值;
+        Vector2 start = car.transform.position;
         Assert.True(Until(() => { for (int i = 0; i < 4; i++) seen[i] |= Vector2.Distance(car.transform.position, corners[i]) < 0.05f; return seen.All(x => x); }, 7));
-        // Every later corner disturbs the bed again.
-        Assert.True(k._困意值 < v);
+        // Every later corner disturbs the bed again, each once a lap, the start corner too.
+        Do("wait 0.1");
+        Assert.Equal(4 * once, v - k._困意值, 3);
+        Assert.True(Until(() => Vector2.Distance(car.transform.position, start) < 0.05f, 2));
+        Do("wait 0.1");
+        Assert.Equal(5 * once, v - k._困意值, 3);
     }
 
     [Fact]
@@ -555,10 +560,14 @@ public class LevelTests : GameTest
         Do("click Btn_交互");
         Assert.Single(Live<C_彩蛋碎片>());
         Put(new Vector2(0, -3));
-        for (int i = 0; i < 10; i++) GM.F_添加贪玩丢彩蛋概率();
+        // Litter first, each throw raising the chance, until the shard comes; then only litter.
         Be(Kid(2, 1), 贪玩, 30);
-        Assert.True(Until(() => Live<C_彩蛋碎片>().Length == 2, 5));
+        Assert.True(Until(() => Live<C_彩蛋碎片>().Length == 2, 60));
+        Assert.True(GM._贪玩丢彩蛋概率 > 0);
         Assert.True(GM._贪玩已丢出彩蛋);
+        Kid(2, 1)._困意值 = 30;
+        Do("wait 15");
+        Assert.Equal(2, Live<C_彩蛋碎片>().Length);
     }
 
     // ---- the rules the jobs rest on ----

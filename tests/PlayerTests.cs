@@ -47,16 +47,17 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void PlayerTests_InteractChangesWetSheet()
+    public void PlayerTests_SoothedXiaoxinWetsTheBed_InteractChangesTheSheet()
     {
         EnterLevel(2);
         var x = Find<BabyFSM_小新>();
         var slot = x.transform.parent;
-        x._困意值 = 100;
-        x.ChangeState(BS.小新睡觉);
-        Do("wait 0.1");
-        Assert.True(x._尿床状态);
         Put(0, 0.3f);
+        Do("click Btn_交互");
+        Assert.Equal(PS.哄睡, S);
+        Do("wait 8");
+        Assert.True(x._尿床状态);
+        Assert.Equal(PS.正常移动, S);
         Do("click Btn_交互");
         Assert.Equal(PS.给小新换床单, S);
         Assert.Same(P._Tsf_手, x.transform.parent);
@@ -68,8 +69,9 @@ public class PlayerTests : GameTest
         Assert.False(x._尿床状态);
     }
 
+    // Soothing goes on past 80 until the child is full; the joystick or a troublemaker breaks it off.
     [Fact]
-    public void PlayerTests_InteractSoothesUntilJoystickMoves()
+    public void PlayerTests_InteractSoothesToFull_UntilJoystickOrTroublemaker()
     {
         EnterLevel(1);
         var b = Kid("床[2,0]");
@@ -79,11 +81,27 @@ public class PlayerTests : GameTest
         Assert.Equal(PS.哄睡, S);
         Do("wait 1");
         Assert.InRange(b._困意值, 60, 66);
+        Do("wait 4");
+        Assert.InRange(b._困意值, 99, 100);
+        Assert.Equal(PS.正常移动, S);
+
+        Stage(b, 50, BS.乖巧);
+        Do("click Btn_交互");
         Do("move 1 0");
         Assert.Equal(PS.正常移动, S);
         float v = b._困意值;
         Do("wait 0.5");
         Assert.True(b._困意值 <= v);
+
+        Do("move 0 0");
+        Put(2.5f, -2.3f);
+        Stage(b, 70, BS.乖巧);
+        Do("click Btn_交互", "wait 1");
+        Assert.True(b._困意值 >= 80);
+        Assert.Equal(PS.哄睡, S);
+        b.ChangeState(BS.捣蛋);
+        Do("wait 0.1");
+        Assert.Equal(PS.正常移动, S);
     }
 
     // A child that can be neither woken nor soothed, else the chair, else a bed: the nearest one shakes.

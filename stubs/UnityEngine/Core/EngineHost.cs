@@ -121,6 +121,8 @@ namespace UnityEngine
 
                 EngineHooks.Tweens?.Invoke(Time._deltaTime, Time._unscaledDeltaTime);
                 EngineHooks.Animators?.Invoke(Time._deltaTime, Time._unscaledDeltaTime);
+                foreach (MonoBehaviour mb in _behaviours.ToArray())
+                    if (mb._live && mb._started && !mb._destroyed) Messages.Call(mb.Msgs.LateUpdate, mb);
 
                 RunDestroys();
                 Input._mouseDown = false;

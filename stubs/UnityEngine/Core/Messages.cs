@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal sealed class Messages
     {
-        internal Action<MonoBehaviour> Awake, OnEnable, Update, OnDisable, OnDestroy;
+        internal Action<MonoBehaviour> Awake, OnEnable, Update, LateUpdate, OnDisable, OnDestroy;
         internal Func<MonoBehaviour, object> Start;
 
         static readonly Dictionary<Type, Messages> _byType = new Dictionary<Type, Messages>();
@@ -21,7 +21,7 @@ namespace UnityEngine
             if (_byType.TryGetValue(t, out Messages m)) return m;
             m = new Messages
             {
-                Awake = Simple(t, "Awake"), OnEnable = Simple(t, "OnEnable"), Update = Simple(t, "Update"),
+                Awake = Simple(t, "Awake"), OnEnable = Simple(t, "OnEnable"), Update = Simple(t, "Update"), LateUpdate = Simple(t, "LateUpdate"),
                 OnDisable = Simple(t, "OnDisable"), OnDestroy = Simple(t, "OnDestroy")
             };
             Func<MonoBehaviour, object, object> start = Named(t, "Start");

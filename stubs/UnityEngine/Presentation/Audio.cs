@@ -36,6 +36,8 @@ namespace UnityEngine
         public bool ignoreListenerPause { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying => !_paused && (_playing || _oneShots.Count > 0);
+        // For the host: what is heard now, the played clip or else the newest one-shot.
+        public AudioClip CurrentClip => !isPlaying ? null : _playing ? clip : _oneShots[_oneShots.Count - 1].clip;
 
         public void Play()
         {
