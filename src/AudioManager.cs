@@ -26,7 +26,6 @@ public class AudioManager : MonoSingleton<AudioManager>
         音量 = Mathf.Clamp01(value);
         PlayerPrefs.SetFloat(key, 音量);
         PlayerPrefs.Save();
-        F_应用音量();
     }
 
     private void Awake()
@@ -41,7 +40,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     }
 
     //规则：物体名含 "BGM" 的 AudioSource 用 BGM 音量，其余 AudioSource 用音效音量
-    public void F_应用音量()
+    void F_应用音量()
     {
         foreach (AudioSource source in FindObjectsOfType<AudioSource>())
         {
