@@ -223,6 +223,7 @@ public class BabyFSM_Commod : BabyFSMBase
                 currState?.F_继续行为();
             else
             {
+                _当前阶段 = cStage;
                 var stage = F_获得该阶段随机一个状态(cStage);
                 ChangeState(stage);
             }
@@ -238,11 +239,12 @@ public class BabyFSM_Commod : BabyFSMBase
             return;
         if (_BabyBuffData._不受负面影响 > 0)
             return;
-        // A pending resume is dropped, and the stun timer in OnUpdate takes over.
+        // A pending resume is dropped with its pause, and the stun timer in OnUpdate takes over.
         if (_继续行为 != null)
         {
             StopCoroutine(_继续行为);
             _继续行为 = null;
+            _被暂停行为 = false;
         }
 
         _眩晕中 = true;

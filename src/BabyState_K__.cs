@@ -21,8 +21,9 @@ public class BabyState_K歌王 : BabyStateBase
 	public override void F_进入状态行为( )
 	{
 		base.F_进入状态行为( );
-		// Only the clip is set here. Pause stops it and resume plays it again.
+		// The song starts here. Pause stops it and resume plays it again.
 		_mBaby._AudioS.clip = _mBaby._AudioC_小孩状态_K歌王;
+		_mBaby._AudioS.Play( );
 	}
 
 	public override void F_状态中行为( )

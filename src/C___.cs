@@ -30,7 +30,8 @@ public class C_椅子 : MonoBehaviour,I可交互
 
     public void F_颤动()
     {
-        _GO_椅子.transform.DOKill();
+        // A break under way is completed first, so a knock cannot cancel it.
+        _GO_椅子.transform.DOKill(true);
         _GO_椅子.transform.position = _StartPos;
 
         GameManager.Instance.F_Play摇动家具();
@@ -49,8 +50,8 @@ public class C_椅子 : MonoBehaviour,I可交互
         // Amplitude 0.35 against 0.15 for a knock, so breaking shakes harder.
         _GO_椅子.transform.DOShakePosition(0.2f, 0.35f, 15).OnComplete(() =>
         {
-            // Sound, hiding and reveal run only after the 0.2 s shake ends. A knock during it
-            // calls DOKill, which drops this callback and leaves the chair standing.
+            // Sound, hiding and reveal run once the 0.2 s shake ends, or at once when a knock
+            // cuts it short.
             _AudioS.PlayOneShot(_AudioC_椅子破碎);
             _GO_椅子.transform.position = _StartPos;
             _GO_椅子.SetActive(false);

@@ -25,9 +25,6 @@ public class EventDay_幼儿园开放日 : EventDayBase
     void Start()
     {
         _家长.SetActive(false);
-        // StartCoroutine runs up to the first yield immediately, so the first arrival delay is
-        // computed before the configured values below are assigned.
-        StartCoroutine(Coroutine_家长逻辑());
         _家长音符.SetActive(false);
 
         _观察时长 = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_家长观察的时间;
@@ -35,6 +32,8 @@ public class EventDay_幼儿园开放日 : EventDayBase
         _家长间隔区间X = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_两个家长来的间隔时间X;
         _家长间隔区间Y = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_两个家长来的间隔时间Y;
         _家长满意下限 = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_满意的下限;
+        // Started after the configured values, because it computes the first arrival delay at once.
+        StartCoroutine(Coroutine_家长逻辑());
     }
 
     IEnumerator Coroutine_家长逻辑()

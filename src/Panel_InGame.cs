@@ -149,7 +149,6 @@ public class Panel_InGame : MonoSingleton_Common<Panel_InGame>
     /// </summary>
     private void F_退出游戏(bool isPause)
     {
-        F_Play_AudioC_UI_图标();
         MySceneManager.Instance.F_隐藏关卡介绍();
         if (isPause)
         {

@@ -57,17 +57,18 @@ public class Panel_InGame_Main_进度条_吵闹计数 : Panel_InGame_Main_进度
             {
                 当前阶段 = 3;
             }
-            if (_当前阶段 != 当前阶段)
+            if (_当前阶段 < 当前阶段)
             {
-                // Only a change away from a stage below 3 removes a star, swaps the face and
-                // shakes the bar.
+                // Only a fall to a lower stage removes the stars passed, swaps the face and
+                // shakes the bar; a lost star does not come back.
                 if (_当前阶段 != 3)
                 {
-                    _List_小星星[_当前阶段].F_失去小星星();
-                    // Faces are indexed by stage + 1, so the sprite list needs four entries.
-                    if (_Img_表情.sprite != _List_Sprite_表情[_当前阶段 + 1])
+                    for (int i = _当前阶段; i < 当前阶段; i++)
+                        _List_小星星[i].F_失去小星星();
+                    // Faces are indexed by stage, so the sprite list needs four entries.
+                    if (_Img_表情.sprite != _List_Sprite_表情[当前阶段])
                     {
-                        _Img_表情.sprite = _List_Sprite_表情[_当前阶段 + 1];
+                        _Img_表情.sprite = _List_Sprite_表情[当前阶段];
                     }
                     transform.DOShakePosition(0.75f, new Vector3(5,5,0),10,90);
                 }

@@ -16,7 +16,7 @@ public class Panel_三连UI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _已三连 = false;
+        _已三连 = PlayerPrefs.GetInt("已三连", 0) == 1;
         if (_已三连)
         {
             _GO_三连成功.SetActive(true);

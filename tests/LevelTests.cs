@@ -502,6 +502,7 @@ public class LevelTests : GameTest
         var star = Kid(1, 1);
         Carry<C_道具_大拇指贴纸>(star);
         star.ChangeState(K歌王);
+        Assert.True(star._AudioS.isPlaying && star._AudioS.clip == star._AudioC_小孩状态_K歌王);
         foreach (var (x, y, i) in new[] { (1, 1, 1), (0, 1, 0), (2, 1, 0), (1, 0, 0) }) Assert.Equal(K歌王, Kid(x, y, i).currStateName);
         Assert.NotEqual(K歌王, Kid(0, 0).currStateName);
 

@@ -221,8 +221,14 @@ public class PlayerTests : GameTest
         Assert.Equal(PS.正常移动, S);
         Assert.Equal(80, calm._困意值);
         Assert.Equal(60, wild._困意值);
+        // A stun while the resume waits still ends the pause; a child now asleep takes one state of that stage.
+        wild.F_被攻击(20, 1);
+        int changes = 0;
+        calm.OnStateChange += (a, b) => changes++;
         Do("wait 2.6");
         Assert.All(kids, k => Assert.False(k._被暂停行为));
+        Assert.Equal(1, changes);
+        Assert.Equal(BabyFSM_Commod.Enum_普通小孩阶段.睡眠, calm._当前阶段);
     }
 
     [Theory]
