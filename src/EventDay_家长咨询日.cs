@@ -18,10 +18,10 @@ public class EventDay_家长咨询日 : EventDayBase
     public AudioSource _AudioS_SFX;
     void Start()
     {
-        _来电时间间隔随机范围 = new Vector2(MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_来电间隔X,
-            MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_来电间隔Y);
-        _电话时长 = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_对玩家控制时间;
-        _接电话操作时间 = MonoSingleton_Common<GameManager>.Instance._其他数据._幼儿园开放日_操作时间;
+        _来电时间间隔随机范围 = new Vector2(MonoSingleton_Common<GameManager>.Instance._其他数据._家长咨询日_来电间隔X,
+            MonoSingleton_Common<GameManager>.Instance._其他数据._家长咨询日_来电间隔Y);
+        _电话时长 = MonoSingleton_Common<GameManager>.Instance._其他数据._家长咨询日_对玩家控制时间;
+        _接电话操作时间 = MonoSingleton_Common<GameManager>.Instance._其他数据._家长咨询日_操作时间;
 
 
         MonoSingleton<EventCentre>.Instance.Subscribe(EventName.点击电话, F_点击电话);

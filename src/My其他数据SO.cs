@@ -58,13 +58,13 @@ public class My其他数据SO : ScriptableObject
     [SerializeField] private float _m装修日_减少所有小孩困意值每秒;
     public float _装修日_减少所有小孩困意值每秒 { get { return _m装修日_减少所有小孩困意值每秒; } }
     [SerializeField] private float _m家长咨询日_来电间隔X;
-    public float _幼儿园开放日_来电间隔X { get { return _m家长咨询日_来电间隔X; } }
+    public float _家长咨询日_来电间隔X { get { return _m家长咨询日_来电间隔X; } }
     [SerializeField] private float _m家长咨询日_来电间隔Y;
-    public float _幼儿园开放日_来电间隔Y { get { return _m家长咨询日_来电间隔Y; } }
+    public float _家长咨询日_来电间隔Y { get { return _m家长咨询日_来电间隔Y; } }
     [SerializeField] private float _m家长咨询日_对玩家控制时间;
-    public float _幼儿园开放日_对玩家控制时间 { get { return _m家长咨询日_对玩家控制时间; } }
+    public float _家长咨询日_对玩家控制时间 { get { return _m家长咨询日_对玩家控制时间; } }
     [SerializeField] private float _m家长咨询日_操作时间;
-    public float _幼儿园开放日_操作时间 { get { return _m家长咨询日_操作时间; } }
+    public float _家长咨询日_操作时间 { get { return _m家长咨询日_操作时间; } }
     [SerializeField] private float _m家长助教日_减少周围小孩困意值;
     public float _家长助教日_减少周围小孩困意值 { get { return _m家长助教日_减少周围小孩困意值; } }
     [SerializeField] private float _m幼儿园开放日_家长观察的时间;
