@@ -224,8 +224,7 @@ public class BabyFSM_Commod : BabyFSMBase
             else
             {
                 _当前阶段 = cStage;
-                var stage = F_获得该阶段随机一个状态(cStage);
-                ChangeState(stage);
+                ChangeState(F_获得该阶段随机一个状态(cStage));
             }
             _被暂停行为 = false;
             _继续行为 = null;
@@ -256,7 +255,7 @@ public class BabyFSM_Commod : BabyFSMBase
     {
         // A child never affects itself. The action runs only for other children, before the state
         // applies val.
-        if (baby == (BabyFSMBase)this)
+        if (baby == this)
             return;
         action?.Invoke();
         currState.F_被其他小孩影响困意值(val);
@@ -277,8 +276,7 @@ public class BabyFSM_Commod : BabyFSMBase
         }
         _当前阶段 = cStage;
 
-        var stage = F_获得该阶段随机一个状态(cStage);
-        ChangeState(stage);
+        ChangeState(F_获得该阶段随机一个状态(cStage));
     }
 
     /// <summary>

@@ -99,12 +99,12 @@ public class BabyFSM_紫色三角头 : BabyFSMBase
         };
 
         // Paired with the UnSubscribe in OnDestroy so a destroyed baby is not called.
-        EventCentre.Instance.Subscribe<Vector2>("狮吼功", F_狮吼功);
+        EventCentre.Instance.Subscribe<Vector2>(EventName.狮吼功, F_狮吼功);
     }
 
     private void OnDestroy()
     {
-        EventCentre.Instance.UnSubscribe<Vector2>("狮吼功", F_狮吼功);
+        EventCentre.Instance.UnSubscribe<Vector2>(EventName.狮吼功, F_狮吼功);
     }
 
 

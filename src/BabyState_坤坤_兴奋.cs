@@ -6,7 +6,7 @@ public class BabyState_坤坤_兴奋 : BabyStateBase
 {
 
     /// <summary>
-    /// Typed copy of the base FSM reference, taken from base._mBaby in the constructor.
+    /// Typed copy of the base FSM reference, set in the constructor.
     /// </summary>
     protected BabyFSM_坤坤 _mBaby;
 
@@ -15,7 +15,7 @@ public class BabyState_坤坤_兴奋 : BabyStateBase
 
     public BabyState_坤坤_兴奋(BabyFSM_坤坤 babyFSM, BabyData babyData) : base(babyFSM, babyData)
     {
-        _mBaby  = base._mBaby as BabyFSM_坤坤;
+        _mBaby = babyFSM;
         // Start positions are captured once so every exit and every kick restore the same
         // originals.
         _startBodyPos = _mBaby._Animator.transform.localPosition;

@@ -11,7 +11,7 @@ public class BabyState_小新_兴奋 : BabyStateBase
     public BabyState_小新_兴奋(BabyFSM_小新 babyFSM, BabyData babyData) : base(babyFSM, babyData)
     {
         _冒爱心Prefab = Resources.Load<GameObject>("表情/冒爱心");
-        _mBaby = base._mBaby as BabyFSM_小新;
+        _mBaby = babyFSM;
     }
     public override void F_进入状态行为()
     {

@@ -11,7 +11,7 @@ public class BabyState_小新_睡觉 : BabyStateBase
     private float _尿床Timer;
     public BabyState_小新_睡觉(BabyFSM_小新 babyFSM, BabyData babyData) : base(babyFSM, babyData)
     {
-        _mBaby = base._mBaby as BabyFSM_小新;
+        _mBaby = babyFSM;
         _表情1Prefab = Resources.Load<GameObject>("表情/精力足");
         _已经尿过床 = false;
     }

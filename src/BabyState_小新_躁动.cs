@@ -8,7 +8,7 @@ public class BabyState_小新_躁动 : BabyStateBase
     public BabyState_小新_躁动(BabyFSM_小新 babyFSM, BabyData babyData) : base(babyFSM, babyData)
     {
         _表情1Prefab = Resources.Load<GameObject>("表情/委屈气泡");
-        _mBaby = base._mBaby as BabyFSM_小新;
+        _mBaby = babyFSM;
     }
     public override void F_状态中行为()
     {

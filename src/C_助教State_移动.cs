@@ -100,7 +100,7 @@ public class C_助教State_移动 : C_助教State_Base
         if (_下一个目标位置 == null)
         {
             Vector2 rayOrigin = _m助教._rb2D.position;
-            Vector2 target = (Vector2)_最终目标.position;
+            Vector2 target = _最终目标.position;
             Vector2 rayDirection = (target - rayOrigin).normalized;
             float tempDis = Vector2.Distance(rayOrigin, target);
             // Casts only as far as the target; a bed in between turns the next step into that

@@ -50,7 +50,7 @@ public class C_电动警车 : C_障碍物
         // Five waypoints, the last repeating the first, so the looping path closes the rectangle.
         // Example: start_i = 2 gives corners 2, 3, 0, 1, 2.
         for (int i = 0; i < 5; i++)
-            _MyPath[i] = (Vector3)path[(i + start_i) % 4];
+            _MyPath[i] = path[(i + start_i) % 4];
 
         #region 设置图片显示
         // A leg towards corner 0 or 2 shows the 竖着 sprite, any other leg shows 横着.

@@ -39,8 +39,7 @@ public class EventDay_家长咨询日 : EventDayBase
         // Clicks only count while the phone is ringing.
         if (_是否来电)
         {
-            float time = _电话时长;
-            MonoSingleton_Common<PlayerMediator>.Instance.F_家长咨询开始(time);
+            MonoSingleton_Common<PlayerMediator>.Instance.F_家长咨询开始(_电话时长);
         }
     }
 

@@ -23,8 +23,7 @@ public class MyPhone : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        EventCentre eventCentre = MonoSingleton<EventCentre>.Instance;
-        eventCentre.Trigger(EventName.点击电话);
+        MonoSingleton<EventCentre>.Instance.Trigger(EventName.点击电话);
     }
 
     public void F_启动手机_黑屏()

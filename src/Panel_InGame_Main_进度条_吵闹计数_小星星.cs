@@ -15,8 +15,7 @@ public class Panel_InGame_Main_进度条_吵闹计数_小星星 : MonoBehaviour
     public void F_设置当前星星位置(float 百分比位置)
     {
         // The star sits along a 300-unit bar: 0.6 places it at x = 180.
-        Vector2 vector2 = new(300 * 百分比位置, 0);
-        _RTsf.anchoredPosition = vector2;
+        _RTsf.anchoredPosition = new Vector2(300 * 百分比位置, 0);
     }
 
     public void F_失去小星星()

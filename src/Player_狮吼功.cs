@@ -26,7 +26,7 @@ public class Player_狮吼功 : PlayerState
         _playerFSM._Audio_玩家走路专属.Stop();
         _playerFSM._Audio_玩家音效.PlayOneShot(_playerFSM._AudioC_狮吼功);
         // x carries the cooldown, y the duration.
-        MonoSingleton<EventCentre>.Instance.Trigger<Vector2>("狮吼功", new Vector2(_狮吼功_冷却时间, _狮吼功_持续时间));
+        MonoSingleton<EventCentre>.Instance.Trigger<Vector2>(EventName.狮吼功, new Vector2(_狮吼功_冷却时间, _狮吼功_持续时间));
         _Animator.Play("狮吼功");
         _狮吼功音波 = Object.Instantiate(_playerFSM._狮吼功音波Prefab, _playerFSM._Tsf_狮吼功音波位置);
         _rigidbody2D.velocity = Vector2.zero;
