@@ -8,17 +8,17 @@ public class AudioManager : MonoSingleton<AudioManager>
     const string _Key_BGM = "BGM音量";
     const string _Key_SFX = "SFX音量";
 
-    private float _mBGM_Vloume = 1;
-    private float _mSFX_Vloume = 1;
-    public float _BGM_Vloume
+    private float _mBGM_Volume = 1;
+    private float _mSFX_Volume = 1;
+    public float _BGM_Volume
     {
-        get => _mBGM_Vloume;
-        set => F_保存音量(ref _mBGM_Vloume, _Key_BGM, value);
+        get => _mBGM_Volume;
+        set => F_保存音量(ref _mBGM_Volume, _Key_BGM, value);
     }
-    public float _SFX_Vloume
+    public float _SFX_Volume
     {
-        get => _mSFX_Vloume;
-        set => F_保存音量(ref _mSFX_Vloume, _Key_SFX, value);
+        get => _mSFX_Volume;
+        set => F_保存音量(ref _mSFX_Volume, _Key_SFX, value);
     }
 
     void F_保存音量(ref float 音量, string key, float value)
@@ -30,8 +30,8 @@ public class AudioManager : MonoSingleton<AudioManager>
 
     private void Awake()
     {
-        _mBGM_Vloume = PlayerPrefs.GetFloat(_Key_BGM, 1);
-        _mSFX_Vloume = PlayerPrefs.GetFloat(_Key_SFX, 1);
+        _mBGM_Volume = PlayerPrefs.GetFloat(_Key_BGM, 1);
+        _mSFX_Volume = PlayerPrefs.GetFloat(_Key_SFX, 1);
     }
     //每帧都应用，场景加载后才生成的 AudioSource（关卡、铃声、垃圾音效）也用上设置的音量
     private void LateUpdate()
@@ -44,7 +44,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     {
         foreach (AudioSource source in FindObjectsOfType<AudioSource>())
         {
-            source.volume = source.gameObject.name.Contains("BGM") ? _mBGM_Vloume : _mSFX_Vloume;
+            source.volume = source.gameObject.name.Contains("BGM") ? _mBGM_Volume : _mSFX_Volume;
         }
     }
 }

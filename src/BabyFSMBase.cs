@@ -79,8 +79,8 @@ public abstract class BabyFSMBase : FSM<Enum_BabyState, BabyStateBase>, I可交�
     /// </summary>
     /// <param name="baby"></param>
     /// <param name="val"></param>
-    /// <param name="aciont"></param>
-    public abstract void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action aciont = null);
+    /// <param name="action"></param>
+    public abstract void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action action = null);
 
     /// <summary>
     /// 被环境影响困意值

@@ -52,7 +52,7 @@ public class BabyFSM_坤坤 : BabyFSMBase
 
         };
         _困意值 = 初始困意值;
-        OnStateChange += F_状态变化是影响玩家纯度;
+        OnStateChange += F_状态变化时影响玩家纯度;
         F_根据困意值切换状态(_困意值, false);
        
         _小孩困意值UI.SetActive(GameManager.Instance._困意值保持开启);
@@ -125,7 +125,7 @@ public class BabyFSM_坤坤 : BabyFSMBase
     /// Both overrides are empty, so other children and the environment never change 坤坤's
     /// sleepiness.
     /// </summary>
-    public override void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action aciont = null)
+    public override void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action action = null)
     {
     }
     public override void F_被环境影响困意值(float val)
@@ -133,7 +133,7 @@ public class BabyFSM_坤坤 : BabyFSMBase
 
     }
 
-    void F_状态变化是影响玩家纯度(Enum_BabyState oldStateName, Enum_BabyState newStateName)
+    void F_状态变化时影响玩家纯度(Enum_BabyState oldStateName, Enum_BabyState newStateName)
     {
       
         if (newStateName == Enum_BabyState.坤坤睡觉)

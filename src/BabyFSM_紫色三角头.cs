@@ -254,9 +254,9 @@ public class BabyFSM_紫色三角头 : BabyFSMBase
 
     public override void F_被丢下(Vector2 dir)
     {
-        _重力控制 = StartCoroutine(Corotine带重力());
+        _重力控制 = StartCoroutine(Coroutine带重力());
 
-        IEnumerator Corotine带重力()
+        IEnumerator Coroutine带重力()
         {
             _SR_身体.sortingOrder = _进入状态行为前SortingOrder;
             _rb2D.bodyType = RigidbodyType2D.Dynamic;
@@ -308,7 +308,7 @@ public class BabyFSM_紫色三角头 : BabyFSMBase
     }
 
 
-    public override void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action aciont = null)
+    public override void F_被其他小孩影响困意值(BabyFSMBase baby, float val, Action action = null)
     {
 
     }

@@ -186,7 +186,7 @@ public abstract class BabyStateBase : IState
     }
     protected virtual void F_丢出障碍物(Vector3 抛出点, C_障碍物 障碍物预制体)
     {
-        F_丢出障碍物(抛出点, F_随机得到床周围的的一个点(), 障碍物预制体);
+        F_丢出障碍物(抛出点, F_随机得到床周围的一个点(), 障碍物预制体);
     }
     protected virtual void F_丢出障碍物(Vector3 抛出点, Vector3 目标点, C_障碍物 障碍物预制体)
     {
@@ -220,8 +220,8 @@ public abstract class BabyStateBase : IState
             (障碍物 as C_电动警车).SetPath(_mBaby._mBed.F_得到四角(), _mBaby._mBed.transform.position, duration1);
         }
     }
-    protected virtual Vector3 F_随机得到床周围的的一个点()
+    protected virtual Vector3 F_随机得到床周围的一个点()
     {
-       return _mBaby._mBed.F_随机得到床周围的的一个点();
+       return _mBaby._mBed.F_随机得到床周围的一个点();
     }
 }

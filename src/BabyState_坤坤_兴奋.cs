@@ -72,7 +72,7 @@ public class BabyState_坤坤_兴奋 : BabyStateBase
 
 
         var startPos   = _start_坤被_SR_1_Pos; //起始点
-        var endPos     = F_随机得到床周围的的一个点(); //目标点
+        var endPos     = F_随机得到床周围的一个点(); //目标点
 
         Ease EaseMode;
         var anchorPos = MyTools.F_计算抛物线锚点和曲线Ease(startPos, endPos, out EaseMode);

@@ -17,7 +17,7 @@ public class BabyState_小新_兴奋 : BabyStateBase
     {
         // The pull point is set to this child before pulling is switched on.
         MonoSingleton_Common<PlayerMediator>.Instance.F_设置牵引点(_mBaby.transform.position, 0.2f);
-        MonoSingleton_Common<PlayerMediator>.Instance._开器牵引 = true;
+        MonoSingleton_Common<PlayerMediator>.Instance._开启牵引 = true;
         _mBaby._Animator.Play("搭讪大姐姐");
         _mBaby._AudioS.PlayOneShot(_mBaby._AudioC_搭讪大姐姐);
         // Parented to the player so the heart follows them; OnExit destroys it and switches the
@@ -32,7 +32,7 @@ public class BabyState_小新_兴奋 : BabyStateBase
     public override void OnExit()
     {
         base.OnExit();
-        MonoSingleton_Common<PlayerMediator>.Instance._开器牵引 = false;
+        MonoSingleton_Common<PlayerMediator>.Instance._开启牵引 = false;
         if(_冒爱心 != null)
         {
             GameObject.Destroy(_冒爱心);

@@ -436,7 +436,7 @@ public class BabyState_紫色三角头_移动 : BabyState_紫色三角头_Base
                 // instead; the side flag toggles inside the call on every such case.
                 if (_下一个目标位置.Value == _上一个目标位置)
                 {
-                    _下一个目标位置 = _hitBed.F_的到该方位同侧的角(-direction, _下一个选择同排 = !_下一个选择同排);
+                    _下一个目标位置 = _hitBed.F_得到该方位同侧的角(-direction, _下一个选择同排 = !_下一个选择同排);
                 }
             }
             else

@@ -7,10 +7,10 @@ using UnityEngine;
 /// </summary>
 public class BabyState_贪玩 : BabyStateBase
 {
-    private List<C_障碍物> _垃圾Prefbs = null;
+    private List<C_障碍物> _垃圾Prefabs = null;
     public BabyState_贪玩(BabyFSM_Commod mBaby, BabyData babyData) : base(mBaby, babyData)
     {
-        _垃圾Prefbs = GameManager.Instance._MyAssets._贪玩集合;
+        _垃圾Prefabs = GameManager.Instance._MyAssets._贪玩集合;
 
         if (MySceneManager._是红色表情)
         {
@@ -57,7 +57,7 @@ public class BabyState_贪玩 : BabyStateBase
             {
                 // Each litter drop raises the chance of a shard on a later drop.
                 GameManager.Instance.F_添加贪玩丢彩蛋概率();
-                F_丢出障碍物(_mBaby.transform.position, _垃圾Prefbs[Random.Range(0, _垃圾Prefbs.Count)]);
+                F_丢出障碍物(_mBaby.transform.position, _垃圾Prefabs[Random.Range(0, _垃圾Prefabs.Count)]);
             }
         }
     }

@@ -8,10 +8,10 @@ using UnityEngine;
 public class BabyState_馋了 : BabyStateBase
 {
     public BabyFSM_Commod _mBaby = null;
-    private List<C_障碍物> _垃圾Prefbs = null;
+    private List<C_障碍物> _垃圾Prefabs = null;
     public BabyState_馋了(BabyFSM_Commod mBaby, BabyData babyData) : base(mBaby, babyData)
     {
-        _垃圾Prefbs = GameManager.Instance._MyAssets._馋了集合;
+        _垃圾Prefabs = GameManager.Instance._MyAssets._馋了集合;
         _表情1Prefab = Resources.Load<GameObject>("表情/馋了");
         _mBaby = mBaby;
     }
@@ -29,7 +29,7 @@ public class BabyState_馋了 : BabyStateBase
         {
             // These two fields serve as the min and max seconds until the next snack drop.
             _状态中行为timer = Random.Range(_mBabyData._单次影响的值, _mBabyData._多少秒影响一次);
-            F_丢出障碍物(_mBaby.transform.position, _垃圾Prefbs[Random.Range(0, _垃圾Prefbs.Count)]);
+            F_丢出障碍物(_mBaby.transform.position, _垃圾Prefabs[Random.Range(0, _垃圾Prefabs.Count)]);
         }
     }
 

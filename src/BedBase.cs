@@ -107,7 +107,7 @@ public class BedBase : MonoBehaviour, I可交互
     /// The corner next to F_根据方位得到角(dir): along the same row when 同排, else along the same
     /// column.
     /// </summary>
-    public Vector2 F_的到该方位同侧的角(Vector2 dir, bool 同排)
+    public Vector2 F_得到该方位同侧的角(Vector2 dir, bool 同排)
     {
         Vector2 side = new Vector2(dir.x < 0 ? -1 : 1, dir.y >= 0 ? 1 : -1);
         if (同排)
@@ -125,7 +125,7 @@ public class BedBase : MonoBehaviour, I可交互
     /// <summary>
     /// A random point on the rectangle through the four corners, each edge weighted by its length.
     /// </summary>
-    public Vector3 F_随机得到床周围的的一个点()
+    public Vector3 F_随机得到床周围的一个点()
     {
         Vector3[] corners = { Pos_左上.position, Pos_右上.position, Pos_右下.position, Pos_左下.position };
         float 周长 = 0;

@@ -114,7 +114,7 @@ public class C_助教State_移动 : C_助教State_Base
                 {
                     // The assignment inside the argument flips the flag on every call, alternating
                     // between the two corners on that side.
-                    _下一个目标位置 = _bedBase.F_的到该方位同侧的角(-rayDirection, _下一个选择同排 = !_下一个选择同排);
+                    _下一个目标位置 = _bedBase.F_得到该方位同侧的角(-rayDirection, _下一个选择同排 = !_下一个选择同排);
                 }
             }
             else { _下一个目标位置 = target; }

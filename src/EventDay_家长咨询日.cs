@@ -53,9 +53,9 @@ public class EventDay_家长咨询日 : EventDayBase
         // Also cancels the missed-call timer. It must come before StartCoroutine, or the talk
         // coroutine would be stopped too.
         StopAllCoroutines();
-        StartCoroutine(Corutine_接听电话(time));
+        StartCoroutine(Coroutine_接听电话(time));
     }
-    IEnumerator Corutine_接听电话(float time)
+    IEnumerator Coroutine_接听电话(float time)
     {
         yield return new WaitForSeconds(time);
         _AudioS_SFX.Stop();

@@ -133,11 +133,11 @@ public class Panel_MainMenu : MonoBehaviour
 
     public void F_Slider_BGM(float val)
     {
-        AudioManager.Instance._BGM_Vloume = val;
+        AudioManager.Instance._BGM_Volume = val;
     }
     public void F_Slider_SFX(float val)
     {
-        AudioManager.Instance._SFX_Vloume = val;
+        AudioManager.Instance._SFX_Volume = val;
     }
     #endregion
 

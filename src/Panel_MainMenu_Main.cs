@@ -31,8 +31,8 @@ public class Panel_MainMenu_Main : MonoBehaviour
     /// Each flag tracks whether its own volume slider is shown, so the BGM and SFX buttons toggle
     /// independently.
     /// </summary>
-    private bool _是否显示音量条 = false;
-    private bool _是否显示音量条2 = false;
+    private bool _是否显示BGM音量条 = false;
+    private bool _是否显示SFX音量条 = false;
 
     private void Start()
     {
@@ -43,20 +43,20 @@ public class Panel_MainMenu_Main : MonoBehaviour
         _Btn_BGM.onClick.AddListener(() =>
         {
             _MainMenu.F_Play_AudioC_UI_图标();
-            _是否显示音量条 = !_是否显示音量条;
-            _Slider_BGM.gameObject.SetActive(_是否显示音量条);
+            _是否显示BGM音量条 = !_是否显示BGM音量条;
+            _Slider_BGM.gameObject.SetActive(_是否显示BGM音量条);
         });
 
         _Btn_SFX.onClick.AddListener(() =>
         {
             _MainMenu.F_Play_AudioC_UI_图标();
-            _是否显示音量条2 = !_是否显示音量条2;
-            _Slider_SFX.gameObject.SetActive(_是否显示音量条2);
+            _是否显示SFX音量条 = !_是否显示SFX音量条;
+            _Slider_SFX.gameObject.SetActive(_是否显示SFX音量条);
         });
         // The sliders take the stored volumes before any listener is added, so this first
         // assignment does not fire the volume callbacks.
-        _Slider_BGM.value = AudioManager.Instance._BGM_Vloume;
-        _Slider_SFX.value = AudioManager.Instance._SFX_Vloume;
+        _Slider_BGM.value = AudioManager.Instance._BGM_Volume;
+        _Slider_SFX.value = AudioManager.Instance._SFX_Volume;
         _Slider_BGM.onValueChanged.AddListener(_MainMenu.F_Slider_BGM);
         _Slider_SFX.onValueChanged.AddListener(_MainMenu.F_Slider_SFX);
         _Btn_充值.onClick.AddListener(_MainMenu.F_Btn_充值);
@@ -69,8 +69,8 @@ public class Panel_MainMenu_Main : MonoBehaviour
 
         // Both sliders always start hidden with their flags cleared, so the first click on either
         // button shows its slider.
-        _是否显示音量条 = false;
-        _是否显示音量条2 = false;
+        _是否显示BGM音量条 = false;
+        _是否显示SFX音量条 = false;
         _Slider_BGM.gameObject.SetActive(false);
         _Slider_SFX.gameObject.SetActive(false);
     }

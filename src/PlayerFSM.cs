@@ -65,7 +65,7 @@ public class PlayerFSM : FSM<Enum_PlayerState, PlayerState>
         // 坤坤的纯度源让玩家减速一半
         float 速度 = _playerData._移动速度 * (mediator._有纯度源 ? 0.5f : 1f);
         Vector2 velocity = dir * 速度;
-        if (mediator._开器牵引)
+        if (mediator._开启牵引)
         {
             Vector2 牵引方向 = ((Vector2)mediator._牵引点 - _rigidbody2D.position).normalized;
             velocity += 牵引方向 * _playerData._移动速度 * mediator._牵引力度;

@@ -15,7 +15,7 @@ public class PlayerMediator : MonoSingleton_Common<PlayerMediator>
     [HideInInspector] public float _狮吼功冷却剩余;
     public int _纯度源数量 { get; private set; }
     public bool _有纯度源 => _纯度源数量 > 0;
-    [HideInInspector] public bool _开器牵引;
+    [HideInInspector] public bool _开启牵引;
     [HideInInspector] public Vector3 _牵引点;
     [HideInInspector] public float _牵引力度;
 

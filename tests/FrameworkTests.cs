@@ -74,8 +74,8 @@ public class FrameworkTests : GameTest
 
         Host.Start("Login");
         Do("wait 1.2", "click Btn_BGM", "click Btn_SFX");
-        Assert.Equal(0.3f, AudioManager.Instance._BGM_Vloume, 3);
-        Assert.Equal(0.6f, AudioManager.Instance._SFX_Vloume, 3);
+        Assert.Equal(0.3f, AudioManager.Instance._BGM_Volume, 3);
+        Assert.Equal(0.6f, AudioManager.Instance._SFX_Volume, 3);
         Assert.Equal(0.3f, Host.Find("Slider_BGM")[0].GetComponent<Slider>().value, 3);
         Assert.Equal(0.3f, Find<Panel_MainMenu>()._AudioS_BGM.volume, 3);
 

@@ -266,13 +266,13 @@ public class LevelTests : GameTest
         Assert.True(x._尿床状态);
         Assert.Equal(15, GM._疲惫值, 1);
         x._困意值 = 20;
-        Assert.True(Until(() => PlayerMediator.Instance._开器牵引, 5));
+        Assert.True(Until(() => PlayerMediator.Instance._开启牵引, 5));
         Put(new Vector2(4, -3));
         Do("wait 1");
         Assert.True(Vector2.Distance(P.transform.position, x.transform.position) < Vector2.Distance(new Vector2(4, -3), x.transform.position) - 0.4f);
         x._困意值 = 60;
         Do("wait 0.1");
-        Assert.False(PlayerMediator.Instance._开器牵引);
+        Assert.False(PlayerMediator.Instance._开启牵引);
     }
 
     [Fact]
