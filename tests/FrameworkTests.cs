@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using S = Enum_BabyState;
 
-// Framework jobs (issue 3) through the scenes, the two offers of the first commit, and the rules beneath.
+// The framework through the scenes, the TMP validators and the data encoding, and the rules beneath.
 public class FrameworkTests : GameTest
 {
     static string Scene => SceneManager.GetActiveScene().name;

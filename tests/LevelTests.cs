@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Enum_BabyState;
 
-// Issue "Level": each job through the game scene, then the rules it rests on.
+// The level: what it does, through the game scene, then the rules it rests on.
 public class LevelTests : GameTest
 {
     static GameManager GM => GameManager.Instance;
@@ -571,7 +571,7 @@ public class LevelTests : GameTest
         Assert.Equal(2, Live<C_彩蛋碎片>().Length);
     }
 
-    // ---- the rules the jobs rest on ----
+    // ---- the rules beneath ----
 
     [Fact]
     public void Stages_At80And40_SleepinessClampedTo0And100()
